@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Text;
+using System.Runtime.InteropServices;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace RestoreLib
+{
+    [XmlRoot("copydirectory")]
+    public class CCopyController
+    {
+        [DllImport("mpr.dll")]
+        private static extern int WNetAddConnection3(IntPtr hWndOwner, ref NETRESOURCE lpNetResource, string lpPassword, string lpUserName, int dwFlags);
+
+        [DllImport("mpr.dll")]
+        private static extern int WNetGetLastError(ref int lpError, [MarshalAs(UnmanagedType.LPTStr)] StringBuilder lpErrorBuf, int nErrorBufSize, [MarshalAs(UnmanagedType.LPTStr)] StringBuilder lpNameBuf, int nNameBufSize);
+
+        [XmlElement("source")]
+        public CCopyShare Source = new CCopyShare();
+        [XmlElement("destination")]
+        public CCopyShare Destination = new CCopyShare();
+        [XmlElement("directorylist")]
+        public List<CCopyDirectoryItem> DirectoryList = new List<CCopyDirectoryItem>();
+
+        public int LoginSource()
+        {
+            NETRESOURCE nr;
+            nr = new NETRESOURCE();
+            nr.dwType = 1;
+            nr.lpLocalName = null;
+            nr.lpRemoteName = "\\\\" + Source.HostName;
+            nr.lpProvider = null;
+            int ret = WNetAddConnection3(IntPtr.Zero, ref nr, Source.UserPassword, Source.UserName, 0);
+
+            return ret;
+        }
+
+        public int LoginDestination()
+        {
+            NETRESOURCE nr;
+            nr = new NETRESOURCE();
+            nr.dwType = 1;
+            nr.lpLocalName = null;
+            nr.lpRemoteName = "\\\\" + Destination.HostName;
+            nr.lpProvider = null;
+            int ret = WNetAddConnection3(IntPtr.Zero, ref nr, Destination.UserPassword, Destination.UserName, 0);
+
+            return ret;
+        }
+
+        public bool CreateCopylist(string[] copylist)
+        {
+            DirectoryList.Clear();
+            for (int i = 0; i < copylist.Length; i++)
+            {
+                DirectoryList.Add(new CCopyDirectoryItem(copylist[i]));
+            }
+            return true;
+        }
+
+        public bool CopyFiles()
+        {
+            return true;
+        }
+    }
+}

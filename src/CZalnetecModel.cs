@@ -1,0 +1,28 @@
+using System;
+using RestoreLib.Xml;
+using RestoreLib.Crawler;
+
+namespace RestoreLib
+{
+    /// <summary>
+    /// Zalnetec テンプレートモデル管理クラス
+    /// </summary>
+    public class CZalnetecModel
+    {
+        internal static CCrawlerBase GetCrawler(CXmlZalnetec zalnetecinfo)
+        {
+            if (zalnetecinfo.InternalInfo.ModelName.ToUpper().Equals("ZALNETEC"))
+            {
+                return new CMobileModelCrawler();
+            }
+            else if (zalnetecinfo.InternalInfo.ModelName.ToUpper().Equals("LX-WS TYPE HO"))
+            {
+                return new CXScaleModelCrawler();
+            }
+            else
+            {
+                return null;
+            }
+        }
+    }
+}
