@@ -13,11 +13,11 @@ namespace RestoreLib
         {
             if (zalnetecinfo.InternalInfo.ModelName.ToUpper().Equals("ZALNETEC"))
             {
-                return new CMobileModelCrawler();
+                return new CCrawlerHDLGT();
             }
             else if (zalnetecinfo.InternalInfo.ModelName.ToUpper().Equals("LX-WS TYPE HO"))
             {
-                return new CXScaleModelCrawler();
+                return new CCrawlerTSX();
             }
             else
             {

@@ -728,9 +728,9 @@ namespace RestoreLib.Crawler
                                 if (result == 1)
                                 {
                                     // The built-in disk uses the same spin-down minutes as the
-                                    // default, stored as a string.
+                                    // default.
                                     ZalnetecInfo.SystemInfo.EcoInfo.BuiltinDisk.Enabled = true;
-                                    ZalnetecInfo.SystemInfo.EcoInfo.BuiltinDisk.Minutes = Convert.ToString(spinminutes);
+                                    ZalnetecInfo.SystemInfo.EcoInfo.BuiltinDisk.Minutes = spinminutes;
                                 }
                             }
                             catch (Exception ex)
@@ -744,8 +744,8 @@ namespace RestoreLib.Crawler
                         // Each eSATA or USB port target is added to its list only when its input
                         // is checked. Enabled is true only when the value is also 1.
                         CXmlSysEcoTargetExtra target = new CXmlSysEcoTargetExtra();
-                        target.Port = "1";
-                        target.Minutes = spinminutes.ToString();
+                        target.Port = 1;
+                        target.Minutes = spinminutes;
                         target.Enabled = false;
                         if (System.Convert.ToBoolean(input.GetAttribute("checked")))
                         {
@@ -767,8 +767,8 @@ namespace RestoreLib.Crawler
                     else if (name.Equals("esata2"))
                     {
                         CXmlSysEcoTargetExtra target = new CXmlSysEcoTargetExtra();
-                        target.Port = "2";
-                        target.Minutes = spinminutes.ToString();
+                        target.Port = 2;
+                        target.Minutes = spinminutes;
                         target.Enabled = false;
                         if (System.Convert.ToBoolean(input.GetAttribute("checked")))
                         {
@@ -790,8 +790,8 @@ namespace RestoreLib.Crawler
                     else if (name.Equals("usb1"))
                     {
                         CXmlSysEcoTargetExtra target = new CXmlSysEcoTargetExtra();
-                        target.Port = "1";
-                        target.Minutes = spinminutes.ToString();
+                        target.Port = 1;
+                        target.Minutes = spinminutes;
                         target.Enabled = false;
                         if (System.Convert.ToBoolean(input.GetAttribute("checked")))
                         {
@@ -813,8 +813,8 @@ namespace RestoreLib.Crawler
                     else if (name.Equals("usb2"))
                     {
                         CXmlSysEcoTargetExtra target = new CXmlSysEcoTargetExtra();
-                        target.Port = "2";
-                        target.Minutes = spinminutes.ToString();
+                        target.Port = 2;
+                        target.Minutes = spinminutes;
                         target.Enabled = false;
                         if (System.Convert.ToBoolean(input.GetAttribute("checked")))
                         {

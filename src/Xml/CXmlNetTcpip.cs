@@ -39,6 +39,24 @@ namespace RestoreLib.Xml
         [XmlElement("workgroup", IsNullable = true)]
         public CXmlNetWorkgroup WorkGroup = new CXmlNetWorkgroup(); 
 
+        /// <summary>
+        /// LANポートの設定を管理します。
+        /// </summary>
+        [XmlElement("lan", IsNullable = true)]
+        public CXmlNetTcpipLan LanInfo = new CXmlNetTcpipLan();
+
+        /// <summary>
+        /// 拡張ポートの設定を管理します。
+        /// </summary>
+        [XmlElement("ext", IsNullable = true)]
+        public CXmlNetTcpipExt ExtInfo = new CXmlNetTcpipExt();
+
+        /// <summary>
+        /// ゲートウェイ・DNSの共通設定を管理します。
+        /// </summary>
+        [XmlElement("common", IsNullable = true)]
+        public CXmlNetTcpipCommon CommonInfo = new CXmlNetTcpipCommon();
+
         public CXmlNetTcpip Clone()
         {
             CXmlNetTcpip copy = null;
@@ -50,6 +68,9 @@ namespace RestoreLib.Xml
                 copy.ExtendNetwork2 = this.ExtendNetwork2.Clone();
                 copy.NTDomain = this.NTDomain.Clone();
                 copy.WorkGroup = this.WorkGroup.Clone();
+                copy.LanInfo = this.LanInfo.Clone();
+                copy.ExtInfo = this.ExtInfo.Clone();
+                copy.CommonInfo = this.CommonInfo.Clone();
             }
             catch (System.Exception e)
             {
