@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using RestoreLib.Xml;
+
+namespace RestoreLib.Tests
+{
+    /// <summary>
+    /// One crawl through CRestoreLib.CrawlNasCgi, as the native caller runs it: on a thread with a
+    /// message loop, with progress and finish callbacks and a cancel event.
+    /// </summary>
+    internal sealed class Crawl
+    {
+        public int Result = -1;
+        public CXmlZalnetec Model;
+        public readonly List<int> Progress = new List<int>();
+        public bool Started;
+
+        public static Crawl Run(int id, string versions, string host, string password, bool cancelled = false)
+        {
+            Crawl crawl = new Crawl();
+            UiThread.Run(() =>
+            {
+                IntPtr cancel = CRestoreLib.CreateEvent(IntPtr.Zero, true, false, null);
+                if (cancelled)
+                    CRestoreLib.SetEvent(cancel);
+                CrawlProgress progress = (value, cfunc, data) => crawl.Progress.Add(value);
+                CrawlFinish finish = (result, model, cfunc, data) =>
+                {
+                    crawl.Result = result;
+                    crawl.Model = model;
+                    Application.ExitThread();
+                };
+                crawl.Started = CRestoreLib.CrawlNasCgi(id, versions, host, "admin", password, progress, finish, IntPtr.Zero, cancel);
+                if (crawl.Started)
+                    Application.Run();
+                return 0;
+            });
+            return crawl;
+        }
+    }
+}
