@@ -107,6 +107,21 @@ namespace Mono.WebKit
             });
         }
 
+        /// <summary>
+        /// Loads the current page again; with no page yet there is nothing to load. Mono's
+        /// WebBrowser calls this whenever the control is shown or hidden.
+        /// </summary>
+        public void Reload()
+        {
+            if (document != null)
+                Go(document.Url);
+        }
+
+        public void Reload(ReloadOption option)
+        {
+            Reload();
+        }
+
         public void Stop()
         {
             Interlocked.Increment(ref navigation);
@@ -206,7 +221,5 @@ namespace Mono.WebKit
         public void Go(int index) { throw new NotSupportedException(); }
         public void Go(int index, bool relative) { throw new NotSupportedException(); }
         public void Home() { throw new NotSupportedException(); }
-        public void Reload() { throw new NotSupportedException(); }
-        public void Reload(ReloadOption option) { throw new NotSupportedException(); }
     }
 }

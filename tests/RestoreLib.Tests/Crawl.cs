@@ -15,12 +15,14 @@ namespace RestoreLib.Tests
         public CXmlZalnetec Model;
         public readonly List<int> Progress = new List<int>();
         public bool Started;
+        public List<string> Dialogs;
 
-        public static Crawl Run(int id, string versions, string host, string password, bool cancelled = false)
+        public static Crawl Run(int id, string versions, string host, string password, bool cancelled = false, params Action<Form>[] dialogs)
         {
             Crawl crawl = new Crawl();
             UiThread.Run(() =>
             {
+                crawl.Dialogs = UiThread.AnswerDialogs(dialogs);
                 IntPtr cancel = CRestoreLib.CreateEvent(IntPtr.Zero, true, false, null);
                 if (cancelled)
                     CRestoreLib.SetEvent(cancel);
@@ -31,9 +33,17 @@ namespace RestoreLib.Tests
                     crawl.Model = model;
                     Application.ExitThread();
                 };
-                crawl.Started = CRestoreLib.CrawlNasCgi(id, versions, host, "admin", password, progress, finish, IntPtr.Zero, cancel);
-                if (crawl.Started)
-                    Application.Run();
+                // The caller's message loop is already running when it asks for a crawl.
+                Timer start = new Timer { Interval = 1 };
+                start.Tick += delegate
+                {
+                    start.Dispose();
+                    crawl.Started = CRestoreLib.CrawlNasCgi(id, versions, host, "admin", password, progress, finish, IntPtr.Zero, cancel);
+                    if (!crawl.Started)
+                        Application.ExitThread();
+                };
+                start.Start();
+                Application.Run();
                 return 0;
             });
             return crawl;

@@ -1,21 +1,41 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 
+// The tests share one UI thread (see UiThread), so they run one after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace RestoreLib.Tests
 {
     /// <summary>
-    /// Runs library code on a thread of its own with a WinForms message loop, as the native caller
-    /// does, and answers the dialogs it opens.
+    /// Runs library code on one thread of its own with a WinForms message loop, as the native
+    /// caller does, and answers the dialogs it opens. Mono's WinForms serves only the first thread
+    /// that ran a message loop, so every test's UI work goes to that one thread.
     /// </summary>
     internal static class UiThread
     {
+        private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+
+        static UiThread()
+        {
+            Thread thread = new Thread(() =>
+            {
+                foreach (Action action in work.GetConsumingEnumerable())
+                    action();
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+        }
+
         public static T Run<T>(Func<T> body)
         {
             T result = default(T);
             Exception error = null;
-            Thread thread = new Thread(() =>
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            work.Add(() =>
             {
                 try
                 {
@@ -25,10 +45,9 @@ namespace RestoreLib.Tests
                 {
                     error = ex;
                 }
+                done.Set();
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            if (!thread.Join(TimeSpan.FromSeconds(120)))
+            if (!done.Wait(TimeSpan.FromSeconds(120)))
                 throw new TimeoutException("the UI thread did not finish");
             if (error != null)
                 throw new Exception("UI thread failed", error);
@@ -48,13 +67,16 @@ namespace RestoreLib.Tests
             timer.Tick += delegate
             {
                 Form open = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (open == null || open == last || next >= answers.Length)
+                if (open == null || open == last)
                     return;
                 last = open;
                 seen.Add(open.Text);
+                if (next == answers.Length - 1)
+                    timer.Dispose();
                 answers[next++](open);
             };
-            timer.Start();
+            if (answers.Length > 0)
+                timer.Start();
             return seen;
         }
 
