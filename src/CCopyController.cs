@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 using System.Text;
 using System.Runtime.InteropServices;
@@ -60,9 +61,45 @@ namespace RestoreLib
             return true;
         }
 
+        /// <summary>
+        /// DirectoryListの各フォルダを、転送元の共有から転送先の共有の同じパスへコピーします。
+        /// 失敗したフォルダはERRORにして次へ進み、すべて成功したときだけtrueを返します。
+        /// </summary>
         public bool CopyFiles()
         {
-            return true;
+            bool ret = true;
+            foreach (CCopyDirectoryItem item in DirectoryList)
+            {
+                item.State = CCopyDirectoryItem.COPYSTATE.RUN;
+                try
+                {
+                    CopyDirectory("\\\\" + Source.HostName + "\\" + Source.ShareName + "\\" + item.Path,
+                        "\\\\" + Destination.HostName + "\\" + Destination.ShareName + "\\" + item.Path);
+                    item.State = CCopyDirectoryItem.COPYSTATE.SUCCESS;
+                }
+                catch (Exception)
+                {
+                    item.State = CCopyDirectoryItem.COPYSTATE.ERROR;
+                    ret = false;
+                }
+            }
+            return ret;
+        }
+
+        // フォルダをファイル・サブフォルダごとコピーする
+        private static void CopyDirectory(string source, string destination)
+        {
+            string[] files = Directory.GetFiles(source);
+            string[] directories = Directory.GetDirectories(source);
+            Directory.CreateDirectory(destination);
+            foreach (string file in files)
+            {
+                File.Copy(file, Path.Combine(destination, Path.GetFileName(file)), true);
+            }
+            foreach (string directory in directories)
+            {
+                CopyDirectory(directory, Path.Combine(destination, Path.GetFileName(directory)));
+            }
         }
     }
 }
