@@ -51,6 +51,36 @@ namespace RestoreLib.Tests
         }
 
         [Fact]
+        public void CopyFiles_CopiesEachFolderWithItsSubfolders_AndGoesOnAfterAFailure()
+        {
+            // On Linux a \\host\share\path string is one relative file name, so folders under
+            // such names in a scratch working folder stand for the two shares.
+            string previous = Directory.GetCurrentDirectory();
+            string scratch = Path.Combine(Path.GetTempPath(), "restorelib-copy-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(scratch);
+            Directory.SetCurrentDirectory(scratch);
+            try
+            {
+                Directory.CreateDirectory(Path.Combine("\\\\nas-old\\docs\\2024", "q1"));
+                File.WriteAllText(Path.Combine("\\\\nas-old\\docs\\2024", "plan.txt"), "plan");
+                File.WriteAllText(Path.Combine("\\\\nas-old\\docs\\2024", "q1", "report.txt"), "report");
+                CCopyController job = Job();
+                job.CreateCopylist(new[] { "missing", "2024" });
+
+                Assert.False(job.CopyFiles());
+                Assert.Equal(CCopyDirectoryItem.COPYSTATE.ERROR, job.DirectoryList[0].State);
+                Assert.Equal("処理済", CCopyDirectoryItem.GetStateMessage(job.DirectoryList[1].State));
+                Assert.Equal("plan", File.ReadAllText(Path.Combine("\\\\nas-new\\archive\\2024", "plan.txt")));
+                Assert.Equal("report", File.ReadAllText(Path.Combine("\\\\nas-new\\archive\\2024", "q1", "report.txt")));
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(previous);
+                Directory.Delete(scratch, true);
+            }
+        }
+
+        [Fact]
         public void CopyFiles_SharesOutOfReach_MarksEveryItemError()
         {
             CCopyController job = Job();
