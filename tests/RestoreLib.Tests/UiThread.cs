@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -58,9 +59,9 @@ namespace RestoreLib.Tests
         /// Answers each dialog the thread shows, in turn: every answer gets the dialog that is open
         /// when it runs. Returns the titles of the dialogs answered.
         /// </summary>
-        public static System.Collections.Generic.List<string> AnswerDialogs(params Action<Form>[] answers)
+        public static List<string> AnswerDialogs(params Action<Form>[] answers)
         {
-            var seen = new System.Collections.Generic.List<string>();
+            var seen = new List<string>();
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             int next = 0;
             Form last = null;
