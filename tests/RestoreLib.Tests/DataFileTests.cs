@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text;
-using System.Windows.Forms;
 using RestoreLib.Xml;
 using Xunit;
 
@@ -42,7 +41,7 @@ namespace RestoreLib.Tests
             return model;
         }
 
-        private string Path2(string name)
+        private string InDir(string name)
         {
             return Path.Combine(dir, name);
         }
@@ -53,15 +52,15 @@ namespace RestoreLib.Tests
             byte[] data = Encoding.UTF8.GetBytes("<zalnetec>設定</zalnetec>");
             byte[] loaded;
 
-            Assert.True(CRestoreLib.SaveInfoData(data, data.Length, Path2("open.dat"), ""));
-            Assert.Equal(0, CRestoreLib.CheckPasswdLockedFile(Path2("open.dat")));
-            Assert.Equal(data.Length, CRestoreLib.LoadInfoData(out loaded, Path2("open.dat"), ""));
+            Assert.True(CRestoreLib.SaveInfoData(data, data.Length, InDir("open.dat"), ""));
+            Assert.Equal(0, CRestoreLib.CheckPasswdLockedFile(InDir("open.dat")));
+            Assert.Equal(data.Length, CRestoreLib.LoadInfoData(out loaded, InDir("open.dat"), ""));
             Assert.Equal(data, loaded);
 
-            Assert.True(CRestoreLib.SaveInfoData(data, data.Length, Path2("locked.dat"), "lockpw"));
-            Assert.Equal(1, CRestoreLib.CheckPasswdLockedFile(Path2("locked.dat")));
-            Assert.DoesNotContain("設定", File.ReadAllText(Path2("locked.dat")));
-            Assert.Equal(data.Length, CRestoreLib.LoadInfoData(out loaded, Path2("locked.dat"), "lockpw"));
+            Assert.True(CRestoreLib.SaveInfoData(data, data.Length, InDir("locked.dat"), "lockpw"));
+            Assert.Equal(1, CRestoreLib.CheckPasswdLockedFile(InDir("locked.dat")));
+            Assert.DoesNotContain("設定", File.ReadAllText(InDir("locked.dat")));
+            Assert.Equal(data.Length, CRestoreLib.LoadInfoData(out loaded, InDir("locked.dat"), "lockpw"));
             Assert.Equal(data, loaded);
         }
 
@@ -70,22 +69,22 @@ namespace RestoreLib.Tests
         {
             byte[] data = Encoding.UTF8.GetBytes("<zalnetec/>");
             byte[] loaded;
-            CRestoreLib.SaveInfoData(data, data.Length, Path2("locked.dat"), "lockpw");
+            CRestoreLib.SaveInfoData(data, data.Length, InDir("locked.dat"), "lockpw");
 
-            Assert.Equal(0, CRestoreLib.LoadInfoData(out loaded, Path2("locked.dat"), "other"));
+            Assert.Equal(0, CRestoreLib.LoadInfoData(out loaded, InDir("locked.dat"), "other"));
             Assert.Null(loaded);
-            Assert.Equal(0, CRestoreLib.LoadInfoData(out loaded, Path2("missing.dat"), ""));
-            Assert.Equal(-1, CRestoreLib.CheckPasswdLockedFile(Path2("missing.dat")));
+            Assert.Equal(0, CRestoreLib.LoadInfoData(out loaded, InDir("missing.dat"), ""));
+            Assert.Equal(-1, CRestoreLib.CheckPasswdLockedFile(InDir("missing.dat")));
         }
 
         [Fact]
         public void SaveFileThenLoadFile_KeepsTheModel()
         {
-            Assert.True(CFileUtil.saveFile(Path2("model.dat"), "", FilledModel()));
-            Assert.Equal(0, CRestoreLib.CheckPasswdLockedFile(Path2("model.dat")));
+            Assert.True(CFileUtil.saveFile(InDir("model.dat"), "", FilledModel()));
+            Assert.Equal(0, CRestoreLib.CheckPasswdLockedFile(InDir("model.dat")));
 
             CXmlZalnetec loaded = null;
-            Assert.Equal(0, CFileUtil.loadFile(Path2("model.dat"), ref loaded));
+            Assert.Equal(0, CFileUtil.loadFile(InDir("model.dat"), ref loaded));
             Assert.Equal("HDL-GTR", loaded.DeviceInfo.ProductName);
             Assert.Equal("10.0.0.1", loaded.NetworkInfo.TcpipInfo.CommonInfo.Gateway);
             Assert.Equal("taro", loaded.ShareInfo.FolderList[0].Permission.DetailPermission.ReadonlyMember.UserList.UserList[0].Name);
@@ -97,22 +96,22 @@ namespace RestoreLib.Tests
         public void LoadFile_MissingFileOrNotADataFile()
         {
             CXmlZalnetec loaded = null;
-            Assert.Equal(CFileUtil.RESULT_FILENOTFOUND, CFileUtil.loadFile(Path2("missing.dat"), ref loaded));
-            File.WriteAllText(Path2("junk.dat"), "not a data file");
-            Assert.Equal(CFileUtil.RESULT_CANNOTLOADXML, CFileUtil.loadFile(Path2("junk.dat"), ref loaded));
+            Assert.Equal(CFileUtil.RESULT_FILENOTFOUND, CFileUtil.loadFile(InDir("missing.dat"), ref loaded));
+            File.WriteAllText(InDir("junk.dat"), "not a data file");
+            Assert.Equal(CFileUtil.RESULT_CANNOTLOADXML, CFileUtil.loadFile(InDir("junk.dat"), ref loaded));
             Assert.Null(loaded);
         }
 
         [Fact]
         public void LoadFile_LockedFile_AsksUntilThePasswordMatches()
         {
-            CFileUtil.saveFile(Path2("locked.dat"), "lockpw", FilledModel());
+            CFileUtil.saveFile(InDir("locked.dat"), "lockpw", FilledModel());
             CXmlZalnetec loaded = null;
 
             int result = UiThread.Run(() =>
             {
                 var titles = UiThread.AnswerDialogs(UiThread.Type("wrong"), UiThread.Dismiss, UiThread.Type("lockpw"));
-                int r = CFileUtil.loadFile(Path2("locked.dat"), ref loaded);
+                int r = CFileUtil.loadFile(InDir("locked.dat"), ref loaded);
                 Assert.Equal(new[] { "ファイルロックパスワードを入力", "ファイルロック", "ファイルロックパスワードを入力" }, titles);
                 return r;
             });
@@ -124,13 +123,13 @@ namespace RestoreLib.Tests
         [Fact]
         public void LoadFile_LockedFile_Cancelled()
         {
-            CFileUtil.saveFile(Path2("locked.dat"), "lockpw", FilledModel());
+            CFileUtil.saveFile(InDir("locked.dat"), "lockpw", FilledModel());
             CXmlZalnetec loaded = null;
 
             int result = UiThread.Run(() =>
             {
                 UiThread.AnswerDialogs(UiThread.Dismiss);
-                return CFileUtil.loadFile(Path2("locked.dat"), ref loaded);
+                return CFileUtil.loadFile(InDir("locked.dat"), ref loaded);
             });
 
             Assert.Equal(CFileUtil.RESULT_CANCELFILELOCKPASSWD, result);
@@ -179,10 +178,10 @@ namespace RestoreLib.Tests
         {
             CXmlZalnetec model = FilledModel();
             CRestoreLib.DoMask(model);
-            Assert.True(CFileUtil.saveXMLDbg(Path2("model.xml"), model));
-            Assert.Contains("NAS-OFFICE", File.ReadAllText(Path2("model.xml")));
+            Assert.True(CFileUtil.saveXMLDbg(InDir("model.xml"), model));
+            Assert.Contains("NAS-OFFICE", File.ReadAllText(InDir("model.xml")));
 
-            CXmlZalnetec loaded = CFileUtil.loadXMLDbg(Path2("model.xml"));
+            CXmlZalnetec loaded = CFileUtil.loadXMLDbg(InDir("model.xml"));
             Assert.Equal("1.20", loaded.DeviceInfo.FirmwareVersion);
             Assert.Null(loaded.Backup);
             Assert.Null(loaded.NetworkInfo.AppleNetwork);
