@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 using System.IO;
 using System.Security.Cryptography;
@@ -19,9 +20,37 @@ namespace RestoreLib
         public const int RESULT_CANNOTDECODEXML = -4;
         public const int RESULT_CANNOTDESERIALIZEXML = -5;
 
-        public static string VERSION = "1.0";
+        public static string VERSION = "1.1";
+
+        // 1.0のファイルは、保存したPCの時刻と言語で書式化した日付を使い、ファイルロックパスワードをそのまま持つ
+        public const string VERSION_LOCALTIME = "1.0";
 
         public static string DATETIMEFORMAT = "yyyy-MM-dd-ddd-HH-mm-ss";
+
+        /// <summary>
+        // 暗号キーに使う保存日時を返します(どのPCでも同じになるよう、UTCと固定の書式にする)
+        /// </summary>
+        public static string getCreateTime(CDataFile datafile)
+        {
+            if (VERSION_LOCALTIME.Equals(datafile.AppVersion))
+            {
+                return datafile.CreateTime.ToString(DATETIMEFORMAT);
+            }
+            return datafile.CreateTime.ToUniversalTime().ToString(DATETIMEFORMAT, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        // ファイルロックパスワードの照合値を返します(パスワードそのものはファイルに持たない)
+        // 暗号キーはパスワードに日付を足したもの(空のパスワードでも暗号キーになる)
+        /// </summary>
+        public static string getPasswordCheck(CDataFile datafile, string createtime, string passwd)
+        {
+            if (VERSION_LOCALTIME.Equals(datafile.AppVersion))
+            {
+                return passwd;
+            }
+            return CDESTools.EncryptString(createtime, passwd + createtime);
+        }
 
         /// <summary>
         // ファイルを読み込んで、ランディスク情報を返します
@@ -41,7 +70,7 @@ namespace RestoreLib
             }
 
             // パスワード
-            string createtime = datafile.CreateTime.ToString(DATETIMEFORMAT);
+            string createtime = getCreateTime(datafile);
             string decpasswd = CDESTools.DecryptString(datafile.EncryptedKey, createtime);
             if (datafile.PasswordExists)
             {
@@ -59,8 +88,9 @@ namespace RestoreLib
 
                     passwd = fp.InputPassword;
 
-                    if (passwd.Equals(decpasswd))
+                    if (getPasswordCheck(datafile, createtime, passwd).Equals(decpasswd))
                     {
+                        decpasswd = passwd;
                         break;
                     }
                     MessageBox.Show("ファイルロックパスワードが一致しません", "ファイルロック", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -99,7 +129,7 @@ namespace RestoreLib
             CDataFile datafile = new CDataFile();
             
             string enckey = "";
-            string createtime = datafile.CreateTime.ToString(DATETIMEFORMAT);
+            string createtime = getCreateTime(datafile);
             
             if (zalnetecinfo == null)
             {
@@ -128,8 +158,8 @@ namespace RestoreLib
                 datafile.PasswordExists = false;
             }
 
-            // 暗号キーに日付を使い、セキュリティを向上する
-            datafile.EncryptedKey = CDESTools.EncryptString(enckey, createtime);
+            // 暗号キーを日付で暗号化する(ファイルロックパスワードは照合値だけを持つ)
+            datafile.EncryptedKey = CDESTools.EncryptString(datafile.PasswordExists ? getPasswordCheck(datafile, createtime, enckey) : enckey, createtime);
 
             // XMLにシリアライズ
             XmlSerializer serializer = new XmlSerializer(typeof(CXmlZalnetec));
@@ -207,12 +237,18 @@ namespace RestoreLib
 
             // XMLデシリアライズで展開
             FileStream fs = new FileStream(xmlpath, FileMode.Open);
-            if (!fs.CanRead)
+            try
             {
-                return null;
+                if (!fs.CanRead)
+                {
+                    return null;
+                }
+                data = (CXmlZalnetec)deserializer.Deserialize(fs);
             }
-            data = (CXmlZalnetec)deserializer.Deserialize(fs);
-            fs.Close();
+            finally
+            {
+                fs.Close();
+            }
 
             // 返して終了
             return data;

@@ -116,7 +116,7 @@ namespace RestoreLib
 			try
 			{
 				CDataFile datafile = new CDataFile();
-				string createtime = datafile.CreateTime.ToString(CFileUtil.DATETIMEFORMAT);
+				string createtime = CFileUtil.getCreateTime(datafile);
 				datafile.AppVersion = CFileUtil.VERSION;
 				if (password.Length > 0)
 				{
@@ -135,7 +135,7 @@ namespace RestoreLib
 					passwd = datafile.CreateTime.ToString(CFileUtil.DATETIMEFORMAT) + "-" + CFileUtil.VERSION + "-" + rndvalue;
 					datafile.PasswordExists = false;
 				}
-				datafile.EncryptedKey = CDESTools.EncryptString(passwd, createtime);
+				datafile.EncryptedKey = CDESTools.EncryptString(datafile.PasswordExists ? CFileUtil.getPasswordCheck(datafile, createtime, passwd) : passwd, createtime);
 				string buf = Encoding.UTF8.GetString(buffer);
 				datafile.ZalnetecData = CDESTools.EncryptString(buf, passwd);
 
@@ -164,7 +164,7 @@ namespace RestoreLib
 				{
 					return result;
 				}
-				string createtime = datafile.CreateTime.ToString(CFileUtil.DATETIMEFORMAT);
+				string createtime = CFileUtil.getCreateTime(datafile);
 				string passwd = CDESTools.DecryptString(datafile.EncryptedKey, createtime);
 				if (datafile.PasswordExists)
 				{
@@ -196,13 +196,13 @@ namespace RestoreLib
 				{
 					return rsize;
 				}
-				string createtime = datafile.CreateTime.ToString(CFileUtil.DATETIMEFORMAT);
+				string createtime = CFileUtil.getCreateTime(datafile);
 				string passwd = CDESTools.DecryptString(datafile.EncryptedKey, createtime);
-				if ((datafile.PasswordExists) && (!password.Equals(passwd)))
+				if ((datafile.PasswordExists) && (!CFileUtil.getPasswordCheck(datafile, createtime, password).Equals(passwd)))
 				{
 					return rsize;
 				}
-				string torestore = CDESTools.DecryptString(datafile.ZalnetecData, passwd);
+				string torestore = CDESTools.DecryptString(datafile.ZalnetecData, datafile.PasswordExists ? password : passwd);
 				buffer = Encoding.UTF8.GetBytes(torestore);
 				if (null == buffer)
 				{

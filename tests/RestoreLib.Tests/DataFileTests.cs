@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Threading;
 using RestoreLib.Xml;
 using Xunit;
 
@@ -62,6 +64,46 @@ namespace RestoreLib.Tests
             Assert.DoesNotContain("設定", File.ReadAllText(InDir("locked.dat")));
             Assert.Equal(data.Length, CRestoreLib.LoadInfoData(out loaded, InDir("locked.dat"), "lockpw"));
             Assert.Equal(data, loaded);
+        }
+
+        [Fact]
+        public void LockedFile_KeepsNoPassword_AndVersion10FilesStillLoad()
+        {
+            byte[] data = Encoding.UTF8.GetBytes("<zalnetec/>");
+            byte[] loaded;
+            CRestoreLib.SaveInfoData(data, data.Length, InDir("locked.dat"), "lockpw");
+            CDataFile saved = CFileUtil.loadXML(InDir("locked.dat"));
+            Assert.NotEqual("lockpw", CDESTools.DecryptString(saved.EncryptedKey, CFileUtil.getCreateTime(saved)));
+
+            // A 1.0 file keeps the password itself, encrypted with the local time in the current culture's format.
+            CDataFile old = new CDataFile();
+            old.AppVersion = "1.0";
+            old.PasswordExists = true;
+            old.EncryptedKey = CDESTools.EncryptString("lockpw", old.CreateTime.ToString(CFileUtil.DATETIMEFORMAT));
+            old.ZalnetecData = CDESTools.EncryptString("<zalnetec/>", "lockpw");
+            CFileUtil.saveXML(InDir("old.dat"), old);
+            Assert.Equal(0, CRestoreLib.LoadInfoData(out loaded, InDir("old.dat"), "other"));
+            Assert.Equal(data.Length, CRestoreLib.LoadInfoData(out loaded, InDir("old.dat"), "lockpw"));
+            Assert.Equal(data, loaded);
+        }
+
+        [Fact]
+        public void SavedFile_LoadsUnderAnotherCulture()
+        {
+            byte[] data = Encoding.UTF8.GetBytes("<zalnetec/>");
+            byte[] loaded;
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("th-TH");
+                CRestoreLib.SaveInfoData(data, data.Length, InDir("open.dat"), "");
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                Assert.Equal(data.Length, CRestoreLib.LoadInfoData(out loaded, InDir("open.dat"), ""));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
