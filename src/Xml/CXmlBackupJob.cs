@@ -66,14 +66,14 @@ namespace RestoreLib.Xml
             {
                 copy = new CXmlBackupJob();
                 copy.Enabled = this.Enabled;
-                copy.Profile = (string)this.Profile.Clone();
-                copy.JobName = (string)this.JobName.Clone();
+                copy.Profile = this.Profile;
+                copy.JobName = this.JobName;
                 copy.BackupTimes = this.BackupTimes;
                 copy.Schedule = this.Schedule.Clone();
                 copy.Trash = this.Trash.Clone();
                 copy.Shutdown = this.Shutdown.Clone();
                 copy.SourceList = this.SourceList.Clone();
-                copy.Destination = (string)this.Destination.Clone();
+                copy.Destination = this.Destination;
             }
             catch (System.Exception e)
             {

@@ -34,9 +34,9 @@ namespace RestoreLib.Xml
             try
             {
                 copy = new CXmlBackupSource();
-                copy.HostName = (string)this.HostName.Clone();
-                copy.ShareName = (string)this.ShareName.Clone();
-                copy.passwd = (string)this.passwd.Clone();
+                copy.HostName = this.HostName;
+                copy.ShareName = this.ShareName;
+                copy.passwd = this.passwd;
             }
             catch (System.Exception e)
             {

@@ -59,8 +59,8 @@ namespace RestoreLib.Xml
             try
             {
                 copy = new CXmlGroup();
-                copy.GroupName = (string)this.GroupName.Clone();
-                copy.GroupId = (string)this.GroupId.Clone();
+                copy.GroupName = this.GroupName;
+                copy.GroupId = this.GroupId;
                 copy.Quota = this.Quota.Clone();
                 copy.UserList = this.UserList.Clone();
             }

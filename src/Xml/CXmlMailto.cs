@@ -31,8 +31,8 @@ namespace RestoreLib.Xml
             try
             {
                 copy = new CXmlMailto();
-                copy.ToAddress = (string)this.ToAddress.Clone();
-                copy.Encoding = (string)this.Encoding.Clone();
+                copy.ToAddress = this.ToAddress;
+                copy.Encoding = this.Encoding;
             }
             catch (System.Exception e)
             {

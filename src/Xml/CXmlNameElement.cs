@@ -31,9 +31,7 @@ namespace RestoreLib.Xml
             {
                 clone = new CXmlNameElement();
 
-                // A null Name throws here. The catch swallows it, so the copy comes back with Name
-                // still null rather than as null.
-                clone.Name = (string)Name.Clone();
+                clone.Name = Name;
             }
             catch (Exception) { }
 

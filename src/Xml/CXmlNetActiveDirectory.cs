@@ -49,11 +49,11 @@ namespace RestoreLib.Xml
             try
             {
                 copy = new CXmlNetActiveDirectory();
-                copy.NetbiosName = (string)this.NetbiosName.Clone();
-                copy.FullDns = (string)this.FullDns.Clone();
-                copy.DomainController = (string)this.DomainController.Clone();
-                copy.AdminName = (string)this.AdminName.Clone();
-                copy.AdminPassword = (string)this.AdminPassword.Clone();
+                copy.NetbiosName = this.NetbiosName;
+                copy.FullDns = this.FullDns;
+                copy.DomainController = this.DomainController;
+                copy.AdminName = this.AdminName;
+                copy.AdminPassword = this.AdminPassword;
             }
             catch (System.Exception e)
             {

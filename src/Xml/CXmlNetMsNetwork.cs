@@ -15,11 +15,11 @@ namespace RestoreLib.Xml
 			try
 			{
 				network = new CXmlNetMsNetwork();
-				network.Method = (string)Method.Clone();
+				network.Method = Method;
 				network.Workgroup = Workgroup.Clone();
 				network.NTDomain = NTDomain.Clone();
 				network.ActiveDirectory = ActiveDirectory.Clone();
-				network.WinsSrv = (string)WinsSrv.Clone();
+				network.WinsSrv = WinsSrv;
 			}
 			catch (Exception)
 			{

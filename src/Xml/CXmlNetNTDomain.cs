@@ -32,8 +32,8 @@ namespace RestoreLib.Xml
             try
             {
                 copy = new CXmlNetNTDomain();
-                copy.DomainName = (string)this.DomainName.Clone();
-                copy.DomainController = (string)this.DomainController.Clone();
+                copy.DomainName = this.DomainName;
+                copy.DomainController = this.DomainController;
             }
             catch (System.Exception e)
             {

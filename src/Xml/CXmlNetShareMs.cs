@@ -13,7 +13,7 @@ namespace RestoreLib.Xml
 			{
 				share = new CXmlNetShareMs();
 				share.Enabled = Enabled;
-				share.AccessLog = AccessLog.Clone();
+				share.AccessLog = AccessLog == null ? null : AccessLog.Clone();
 			}
 			catch (Exception)
 			{

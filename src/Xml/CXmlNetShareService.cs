@@ -48,8 +48,8 @@ namespace RestoreLib.Xml
                 copy.MsShare = this.MsShare.Clone();
                 copy.AppleShare = this.AppleShare.Clone();
                 copy.FtpShare = this.FtpShare.Clone();
-                copy.Backup = this.Backup.Clone();
-                copy.Quota = this.Quota.Clone();
+                copy.Backup = this.Backup == null ? null : this.Backup.Clone();
+                copy.Quota = this.Quota == null ? null : this.Quota.Clone();
             }
             catch (System.Exception e)
             {

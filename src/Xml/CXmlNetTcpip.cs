@@ -69,7 +69,7 @@ namespace RestoreLib.Xml
                 copy.NTDomain = this.NTDomain.Clone();
                 copy.WorkGroup = this.WorkGroup.Clone();
                 copy.LanInfo = this.LanInfo.Clone();
-                copy.ExtInfo = this.ExtInfo.Clone();
+                copy.ExtInfo = this.ExtInfo == null ? null : this.ExtInfo.Clone();
                 copy.CommonInfo = this.CommonInfo.Clone();
             }
             catch (System.Exception e)

@@ -37,9 +37,9 @@ namespace RestoreLib.Xml
             try
             {
                 copy = new CXmlNetTcpipCommon();
-                copy.Type = (string)this.Type.Clone();
-                copy.Gateway = (string)this.Gateway.Clone();
-                copy.DNSServer = (string)this.DNSServer.Clone();
+                copy.Type = this.Type;
+                copy.Gateway = this.Gateway;
+                copy.DNSServer = this.DNSServer;
             }
             catch (System.Exception e)
             {

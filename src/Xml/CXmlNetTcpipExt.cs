@@ -48,7 +48,7 @@ namespace RestoreLib.Xml
                 copy.UseDHCP = this.UseDHCP;
                 copy.IpSetting = this.IpSetting.Clone();
                 copy.Frame = this.Frame.Clone();
-                copy.MACAddress = (string)this.MACAddress.Clone();
+                copy.MACAddress = this.MACAddress;
             }
             catch (System.Exception e)
             {

@@ -38,9 +38,9 @@ namespace RestoreLib.Xml
             try
             {
                 copy = new CXmlNetTcpipIpsetting();
-                copy.Type = (string)this.Type.Clone();
-                copy.IpAddress = (string)this.IpAddress.Clone();
-                copy.SubnetMask = (string)this.SubnetMask.Clone();
+                copy.Type = this.Type;
+                copy.IpAddress = this.IpAddress;
+                copy.SubnetMask = this.SubnetMask;
             }
             catch (System.Exception e)
             {

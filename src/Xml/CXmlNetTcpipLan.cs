@@ -33,8 +33,8 @@ namespace RestoreLib.Xml
 				ret.UseDHCP = this.UseDHCP;
 				ret.IpSetting = this.IpSetting.Clone();
 				ret.Frame = this.Frame.Clone();
-                ret.WakeupOnLan = this.WakeupOnLan.Clone();
-				ret.MACAddress = (string)(this.MACAddress.Clone());
+                ret.WakeupOnLan = this.WakeupOnLan == null ? null : this.WakeupOnLan.Clone();
+				ret.MACAddress = this.MACAddress;
 			} catch (Exception ex) {
 			}
 			return ret;

@@ -21,7 +21,7 @@ namespace RestoreLib.Xml
                 ret = new CXmlNetTimeMachine();
 
                 ret.Enabled = this.Enabled;
-                ret.ShareName = (string)(this.ShareName.Clone());
+                ret.ShareName = this.ShareName;
                 ret.ClientList = this.ClientList.Clone();
             }
             catch (Exception ex)

@@ -26,7 +26,7 @@ namespace RestoreLib.Xml
             try
             {
                 copy = new CXmlNetWorkgroup();
-                copy.WorkgroupName = (string)this.WorkgroupName.Clone();
+                copy.WorkgroupName = this.WorkgroupName;
             }
             catch (System.Exception e)
             {

@@ -22,7 +22,7 @@ namespace RestoreLib.Xml
             try
             {
                 ret = new CXmlQuota();
-                ret.Limit = (string)(this.Limit.Clone());
+                ret.Limit = this.Limit;
             }
             catch (Exception)
             {

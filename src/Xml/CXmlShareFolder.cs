@@ -50,9 +50,9 @@ namespace RestoreLib.Xml
             try
             {
                 copy = new CXmlShareFolder();
-                copy.FolderName = (string)this.FolderName.Clone();
-                copy.FolderDescription = (string)this.FolderDescription.Clone();
-                copy.ShareTarget = (string)this.ShareTarget.Clone();
+                copy.FolderName = this.FolderName;
+                copy.FolderDescription = this.FolderDescription;
+                copy.ShareTarget = this.ShareTarget;
                 copy.Permission = this.Permission.Clone();
                 copy.ShareService = this.ShareService.Clone();
             }

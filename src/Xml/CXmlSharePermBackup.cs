@@ -26,7 +26,7 @@ namespace RestoreLib.Xml
             {
                 copy = new CXmlSharePermBackup();
                 copy.Enabled = this.Enabled;
-                copy.Pasword = (string)this.Pasword.Clone();
+                copy.Pasword = this.Pasword;
             }
             catch (System.Exception e)
             {

@@ -20,9 +20,7 @@ namespace RestoreLib.Xml
                 clone = new CXmlShareServeMsQuota();
 
                 clone.Enabled = Enabled;
-                // If Limit is null the exception is swallowed, so the returned copy keeps Enabled
-                // but has a null Limit.
-                clone.Limit   = (string)Limit.Clone();
+                clone.Limit   = Limit;
             }
             catch (Exception) { }
 

@@ -37,7 +37,7 @@ namespace RestoreLib.Xml
                 copy.MailTo.Clear();
                 foreach (string item in this.MailTo)
                 {
-                    copy.MailTo.Add((string)item.Clone());
+                    copy.MailTo.Add(item);
                 }
             }
             catch (System.Exception e)

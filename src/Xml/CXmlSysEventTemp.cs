@@ -24,7 +24,7 @@ namespace RestoreLib.Xml
                 copy.MailTo.Clear();
                 foreach (string mailto in this.MailTo)
                 {
-                    copy.MailTo.Add((String)mailto.Clone());
+                    copy.MailTo.Add(mailto);
                 }
             }
             catch (System.Exception e)

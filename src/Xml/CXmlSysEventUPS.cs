@@ -21,7 +21,7 @@ namespace RestoreLib.Xml
 				report.MailTo.Clear();
 				foreach (string mailto in MailTo)
 				{
-					report.MailTo.Add((string)mailto.Clone());
+					report.MailTo.Add(mailto);
 				}
 			}
 			catch (Exception)

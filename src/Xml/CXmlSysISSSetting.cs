@@ -47,8 +47,8 @@ namespace RestoreLib.Xml
                 copy = new CXmlSysISSSetting();
                 copy.StatusWatch = this.StatusWatch.Clone();
                 copy.MailWatch = this.MailWatch.Clone();
-                copy.Place = (string)this.Place.Clone();
-                copy.ISSId = (string)this.ISSId.Clone();
+                copy.Place = this.Place;
+                copy.ISSId = this.ISSId;
             }
             catch (System.Exception e)
             {

@@ -31,9 +31,9 @@ namespace RestoreLib.Xml
 				
 				ret.Enabled = this.Enabled;
 				ret.SMTPServer = this.SMTPServer.Clone();
-				ret.MailFrom = (string)(this.MailFrom.Clone());
+				ret.MailFrom = this.MailFrom;
 				ret.MailAuth = this.MailAuth.Clone();
-				ret.Encoding = (string)(this.Encoding.Clone());
+				ret.Encoding = this.Encoding;
 				ret.MailtoList = this.MailtoList.Clone();
 			} catch (Exception ex) {
 			}

@@ -37,8 +37,8 @@ namespace RestoreLib.Xml
             try
             {
                 copy = new CXmlSysMailAuth();
-                copy.Type = (string)this.Type.Clone();
-                copy.POPServer = (string)this.POPServer.Clone();
+                copy.Type = this.Type;
+                copy.POPServer = this.POPServer;
                 copy.SendUser = this.SendUser.Clone();
             }
             catch (System.Exception e)

@@ -31,7 +31,7 @@ namespace RestoreLib.Xml
             try
             {
                 copy = new CXmlSysMailSMTP();
-                copy.SMTPServer = (string)this.SMTPServer.Clone();
+                copy.SMTPServer = this.SMTPServer;
                 copy.Port = this.Port;
             }
             catch (System.Exception e)

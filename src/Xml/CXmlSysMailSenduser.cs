@@ -33,8 +33,8 @@ namespace RestoreLib.Xml
             try
             {
                 copy = new CXmlSysMailSenduser();
-                copy.UserName = (string)this.UserName.Clone();
-                copy.Password = (string)this.Password.Clone();
+                copy.UserName = this.UserName;
+                copy.Password = this.Password;
             }
             catch (System.Exception e)
             {

@@ -37,7 +37,7 @@ namespace RestoreLib.Xml
             try
             {
                 copy = new CXmlSysPowerDayschedule();
-                copy.Day = (string)this.Day.Clone();
+                copy.Day = this.Day;
                 copy.OnTime = this.OnTime.Clone();
                 copy.OffTime = this.OffTime.Clone();
             }

@@ -42,12 +42,12 @@ namespace RestoreLib.Xml
 			try
 			{
 				user = new CXmlUser();
-				user.UserName = (string)UserName.Clone();
-				user.FullName = (string)FullName.Clone();
-				user.UserDesc = (string)UserDesc.Clone();
-				user.UserId = (string)UserId.Clone();
-				user.GroupId = (string)GroupId.Clone();
-				user.Password = (string)Password.Clone();
+				user.UserName = UserName;
+				user.FullName = FullName;
+				user.UserDesc = UserDesc;
+				user.UserId = UserId;
+				user.GroupId = GroupId;
+				user.Password = Password;
 				user.Quota = Quota.Clone();
 			}
 			catch (Exception)

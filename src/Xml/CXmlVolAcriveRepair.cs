@@ -36,7 +36,7 @@ namespace RestoreLib.Xml
                 copy.ScheduleWeekday.Clear();
                 foreach (string item in this.ScheduleWeekday)
                 {
-                    copy.ScheduleWeekday.Add((string)item.Clone());
+                    copy.ScheduleWeekday.Add(item);
                 }
                 copy.ScheduleTime = this.ScheduleTime.Clone();
             }

@@ -27,18 +27,18 @@ namespace RestoreLib.Xml
 			try {
 				ret = new CXmlVolume();
 				
-                ret.ActiveRepair = this.ActiveRepair.Clone();
+                ret.ActiveRepair = this.ActiveRepair == null ? null : this.ActiveRepair.Clone();
 
 				ret.VolESATA.Clear();
 				
 				foreach(CXmlVolESATA one in this.VolESATA) {
-					ret.VolESATA.Add(one.Clone());
+					ret.VolESATA.Add(one == null ? null : one.Clone());
 				}
 				
 				ret.VolUSB.Clear();
 				
 				foreach(CXmlVolUSB one in this.VolUSB) {
-					ret.VolUSB.Add(one.Clone());
+					ret.VolUSB.Add(one == null ? null : one.Clone());
 				}
 			} catch (Exception ex) {
 			}
