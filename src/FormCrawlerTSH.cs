@@ -207,10 +207,11 @@ namespace RestoreLib
             }
 
             // The login form can show up again mid-crawl after the session has ended. login being
-            // true tells a re-login apart from the first one. m_relogin makes the top page resume
+            // true tells a re-login apart from the first one, and m_relogin a login form that
+            // comes back while a re-login is still under way. m_relogin makes the top page resume
             // at the last menu entry instead of starting over.
             if( reslt.Document.GetElementById( "divAuth" ) != null ){//ログイン.
-                if ( login == true ) {//リロード時.
+                if ( login == true || m_relogin ) {//リロード時.
 
                     //再ログインが連続発生した場合はdivAuth以外のページを解析している、
                     //またはログインしたはずなのに、ログインファイルが表示されていることになるので、
@@ -221,6 +222,7 @@ namespace RestoreLib
                     // More than MAXRELOGCOUNT re-logins without reaching the top page in between
                     // ends the crawl as failed.
                     if ( m_relogcount > MAXRELOGCOUNT ){
+                        resultcode = 3;
                         Success = false;
                         timer1.Enabled = true;
                         return;
@@ -243,13 +245,16 @@ namespace RestoreLib
                 }
             } else if( reslt.Document.GetElementById( "divTop" ) != null ){//トップ
                 login = true;
-                // After a re-login, the top page re-clicks m_emenu, the last menu entry used, so
-                // the crawl resumes where the session was lost. tmplist is kept, so list walks
-                // continue with the same queue.
+                // After a re-login, the top page clicks the entry of its own menu that has the id
+                // of m_emenu, the last menu entry used, so the crawl resumes where the session was
+                // lost. tmplist is kept, so list walks continue with the same queue.
                 if( m_relogin )
                 {
                     m_relogin = false;
                     m_relogcount = 0;
+                    if( m_emenu != null ){
+                        m_emenu = menu.Document.GetElementById( m_emenu.Id );
+                    }
                     //本来はここにくることはない.
                     if( m_emenu != null ){
                         m_emenu.InvokeMember( "click" );

@@ -1135,13 +1135,15 @@ namespace RestoreLib
                         if (interval.Equals("day") || interval.Equals("week"))
                         {
                             // One day schedule is added for each entry of DAY_OF_WEEK, carrying
-                            // the slot's wake-up and sleep times.
+                            // the slot's wake-up and sleep times. A weekly slot skips the days
+                            // whose own value (sun1, mon1, ...) is the text null.
                             for (int jdx = 0; jdx < CCrawlerBase.DAY_OF_WEEK.Length; jdx++)
                             {
                                 if (interval.Equals("week"))
                                 {
-                                    string weekworkstr = CCrawlerBase.DAY_OF_WEEK_SHORT[jdx].ToLower() + idx;
-                                    if (weekworkstr.Equals("null"))
+                                    string weekworkstr = null;
+                                    dict.TryGetValue(CCrawlerBase.DAY_OF_WEEK_SHORT[jdx].ToLower() + idx, out weekworkstr);
+                                    if ("null".Equals(weekworkstr))
                                     {
                                         continue;
                                     }
@@ -1529,6 +1531,11 @@ namespace RestoreLib
                     for (int idx = 0; idx < json.DataList.Count; idx++)
                     {
                         Dictionary<string, string> dict = json.DataList[idx];
+                        // The template entry for a new group has no groupName.
+                        if (!dict.ContainsKey("groupName"))
+                        {
+                            continue;
+                        }
                         //演算スタック
                         this.stackbuf.Add(dict["groupName"]);
                         this.groupmaxpage++;
@@ -1626,9 +1633,10 @@ namespace RestoreLib
                         }
                     }
                     this.zalnetecInfo.GroupList.GroupList.Add(group);
-                    // The finished group is removed from stackbuf by its name, not by position.
-                    this.stackbuf.Remove(group.GroupName);
                 }
+                // The requested group, the head of stackbuf, is removed even when its reply could
+                // not be read, so it is not requested again.
+                this.stackbuf.Remove(this.stackbuf[0]);
 
                 if (this.stackbuf.Count > 0)
                 {
@@ -1732,8 +1740,8 @@ namespace RestoreLib
                     // Passwords are not read from the device, so the user entry carries none.
                     user.Password = null;
                     this.zalnetecInfo.UserList.UserList.Add(user);
-                    this.stackbuf.Remove(user.UserName);
                 }
+                this.stackbuf.Remove(this.stackbuf[0]);
 
                 if (this.stackbuf.Count > 0)
                 {
@@ -1910,10 +1918,11 @@ namespace RestoreLib
             catch (Exception)
             {
                 // If starting a navigation throws, the crawl ends at once through timer3 with
-                // Success false.
+                // Success false and result 3.
                 this.navigatequeue.Clear();
                 this.timer1.Enabled = false;
                 this.timer3.Enabled = true;
+                this.resultcode = 3;
                 this.success = false;
             }
         }

@@ -52,7 +52,7 @@ namespace RestoreLib.Crawler
             }
             catch (Exception ex)
             {
-                return;
+                throw;
             }
             if (stealthBrowser != null)
             {

@@ -918,7 +918,14 @@ namespace RestoreLib.Crawler
                     }
                     else if (name.Equals("smtp_port"))
                     {
-                        ZalnetecInfo.SystemInfo.MailInfo.SMTPServer.Port = UInt32.Parse(value);
+                        try
+                        {
+                            ZalnetecInfo.SystemInfo.MailInfo.SMTPServer.Port = UInt32.Parse(value);
+                        }
+                        catch (Exception ex)
+                        {
+                            Trace.WriteLine(ex.StackTrace);
+                        }
                     }
                     else if (name.Equals("from"))
                     {

@@ -42,6 +42,7 @@ namespace RestoreLib.Crawler
             BaseUri = baseuri;
             AdminName = adminname;
             AdminPassword = adminpasswd;
+            this.loginFlag = false;
 
             writeLog(baseuri.Host + "へのクロールを開始します");
 
@@ -56,11 +57,18 @@ namespace RestoreLib.Crawler
                 this.crawllist.Add(pagepath);
             }
             stealthBrowser.navigateAndWait(baseuri.AbsoluteUri + "static/index.html");
+            DateTime to = DateTime.Now;
             while (!this.loginFlag)
             {
                 Thread.Sleep(500);
                 Application.DoEvents();
                 if (this.ResultCode != 0) return false;
+                //ログインできないままタイムアウト
+                if (DateTime.Now - to > stealthBrowser.TimeOut)
+                {
+                    this.ResultCode = RestoreLib.CRestoreLib.ERR_INVALIDPAGE;
+                    return false;
+                }
             }
 
             //クロール開始

@@ -4,7 +4,7 @@
 // RestoreLib's HDL-GT crawler reads, from the plain HTML files in pages/ beside it. Every page
 // asks for the admin password in the adminpasshtm query parameter; a wrong one gets the page
 // that says so. Detail pages (share_info.cgi, group_gch.cgi) are chosen by their name query.
-// The quota pages exist only on the HDL-GTR.
+// The quota pages exist only on the HDL-GTR; the HDL-GT has mail sending off, with no SMTP port.
 //
 //   mono HdlGtAppliance.exe <port> <admin password> [--gtr]
 using System;
@@ -90,6 +90,10 @@ namespace HdlGtAppliance
             if (page.StartsWith("gate/quota_") && !gtr)
             {
                 return null;
+            }
+            if (page == "gate/mailconfig" && !gtr)
+            {
+                return "gate/mailconfig_gt.html";
             }
             if (page == "gate/share_info" || page == "gate/group_gch")
             {

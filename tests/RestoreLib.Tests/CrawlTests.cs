@@ -137,6 +137,11 @@ namespace RestoreLib.Tests
             Assert.Equal(new[] { "taro", "hanako", "jiro" }, crawl.Model.UserList.UserList.Select(u => u.UserName));
             Assert.All(crawl.Model.UserList.UserList, u => Assert.Null(u.Quota.Limit));
             Assert.Equal(3, crawl.Model.ShareInfo.FolderList.Count);
+            // mail sending off, with an empty SMTP port: the rest of the page is still read
+            CXmlSysMail mail = crawl.Model.SystemInfo.MailInfo;
+            Assert.False(mail.Enabled);
+            Assert.Equal(0u, mail.SMTPServer.Port);
+            Assert.Equal("nas-gt@example.jp", mail.MailFrom);
         }
 
         [Fact]
