@@ -162,8 +162,8 @@ namespace RestoreLib
         CrawlData( String targeturl ){
             //Stop it if canceld.
             if( hCancel != IntPtr.Zero && 
-                       CRestoreLib.WaitForSingleObject( hCancel, 10 ) == 0 ){
-                resultcode = 1;
+                       CRestoreLib.WaitForSingleObject( hCancel, CRestoreLib.WAITFORSINGLEOBJECT_TIMEOUT ) == CRestoreLib.WAIT_OBJECT_0 ){
+                resultcode = CRestoreLib.ERR_USERCANCELED;
                 Success    = true;
                 timer1.Enabled = true;
                 return;
@@ -174,13 +174,13 @@ namespace RestoreLib
             // the rest of the method.
             HtmlElement reslt = webBrowser1.Document.GetElementById( "divMain" );
             if( reslt == null ){
-                resultcode = 3;
+                resultcode = CRestoreLib.ERR_INVALIDPAGE;
                 Success    = false;
                 timer1.Enabled = true;
                 return;
             }
             if( webBrowser1.DocumentTitle.Contains("TS-HTGL/R5") == false ){
-                resultcode = 3;
+                resultcode = CRestoreLib.ERR_INVALIDPAGE;
                 Success    = false;
                 timer1.Enabled = true;
                 return;
@@ -192,7 +192,7 @@ namespace RestoreLib
             if( err != null && err.InnerText != null && 
                 err.InnerText.Equals("「ユーザ名」または「パスワード」が間違っています。") ){
                 lblStatus.Text = err.InnerText;
-                resultcode     = 2;
+                resultcode     = CRestoreLib.ERR_LOGIN;
                 Success        = false;
                 timer1.Enabled = true;
                 return;
@@ -200,7 +200,7 @@ namespace RestoreLib
 
             HtmlElement menu = webBrowser1.Document.GetElementById( "divMenu" );
             if( menu == null ){
-                resultcode = 3;
+                resultcode = CRestoreLib.ERR_INVALIDPAGE;
                 Success    = false;
                 timer1.Enabled = true;
                 return;
@@ -222,7 +222,7 @@ namespace RestoreLib
                     // More than MAXRELOGCOUNT re-logins without reaching the top page in between
                     // ends the crawl as failed.
                     if ( m_relogcount > MAXRELOGCOUNT ){
-                        resultcode = 3;
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE;
                         Success = false;
                         timer1.Enabled = true;
                         return;
@@ -260,7 +260,7 @@ namespace RestoreLib
                         m_emenu.InvokeMember( "click" );
                         return;
                     } else {
-                        resultcode = 3;
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE;
                         Success = false;
                         timer1.Enabled = true;
                         return;
@@ -306,7 +306,7 @@ namespace RestoreLib
                                 }
                             }
                             if(matched == false){
-                                resultcode = 4;
+                                resultcode = CRestoreLib.ERR_UNSUPPORTEDFW;
                                 Success    = false;
                                 timer1.Enabled = true;
                                 return;
@@ -321,7 +321,7 @@ namespace RestoreLib
                         m_emenu.InvokeMember( "click" );
                         return;
                     } else {
-                        resultcode = 3;
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE;
                         Success    = false;
                         timer1.Enabled = true;
                         return;
@@ -348,7 +348,7 @@ namespace RestoreLib
                         m_emenu.InvokeMember( "click" );
                         return;
                     } else {
-                        resultcode = 3;
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE;
                         Success    = false;
                         timer1.Enabled = true;
                         return;
@@ -436,7 +436,7 @@ namespace RestoreLib
                             m_emenu.InvokeMember( "click" );
                             return;
                         } else {
-                            resultcode = 3;
+                            resultcode = CRestoreLib.ERR_INVALIDPAGE;
                             Success    = false;
                             timer1.Enabled = true;
                             return;
@@ -516,7 +516,7 @@ namespace RestoreLib
                             m_emenu.InvokeMember( "click" );
                             return;
                         } else {
-                            resultcode = 3;
+                            resultcode = CRestoreLib.ERR_INVALIDPAGE;
                             Success    = false;
                             timer1.Enabled = true;
                             return;
@@ -532,7 +532,7 @@ namespace RestoreLib
                         m_emenu.InvokeMember( "click" );
                         return;
                     } else {
-                        resultcode = 3;
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE;
                         Success    = false;
                         timer1.Enabled = true;
                         return;
@@ -607,7 +607,7 @@ namespace RestoreLib
                             m_emenu.InvokeMember( "click" );
                             return;
                         } else {
-                            resultcode = 3;
+                            resultcode = CRestoreLib.ERR_INVALIDPAGE;
                             Success    = false;
                             timer1.Enabled = true;
                             return;
@@ -619,7 +619,7 @@ namespace RestoreLib
                         m_emenu.InvokeMember( "click" );
                         return;
                     } else {
-                        resultcode = 3;
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE;
                         Success    = false;
                         timer1.Enabled = true;
                         return;
@@ -667,7 +667,7 @@ namespace RestoreLib
                                     m_emenu.InvokeMember( "click" );
                                     return;
                                 } else {
-                                    resultcode = 3;
+                                    resultcode = CRestoreLib.ERR_INVALIDPAGE;
                                     Success    = false;
                                     timer1.Enabled = true;
                                     return;
@@ -687,7 +687,7 @@ namespace RestoreLib
                                         m_emenu.InvokeMember( "click" );
                                         return;
                                     } else {
-                                        resultcode = 3;
+                                        resultcode = CRestoreLib.ERR_INVALIDPAGE;
                                         Success    = false;
                                         timer1.Enabled = true;
                                         return;
@@ -824,7 +824,7 @@ namespace RestoreLib
                                 m_emenu.InvokeMember( "click" );
                                 return;
                             } else {
-                                resultcode = 3;
+                                resultcode = CRestoreLib.ERR_INVALIDPAGE;
                                 Success    = false;
                                 timer1.Enabled = true;
                                 return;
@@ -849,7 +849,7 @@ namespace RestoreLib
                             m_emenu.InvokeMember( "click" );
                             return;
                         } else {
-                            resultcode = 3;
+                            resultcode = CRestoreLib.ERR_INVALIDPAGE;
                             Success    = false;
                             timer1.Enabled = true;
                             return;
@@ -861,7 +861,7 @@ namespace RestoreLib
                         m_emenu.InvokeMember( "click" );
                         return;
                     } else {
-                        resultcode = 3;
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE;
                         Success    = false;
                         timer1.Enabled = true;
                         return;
@@ -907,7 +907,7 @@ namespace RestoreLib
                                 m_emenu.InvokeMember( "click" );
                                 return;
                             } else {
-                                resultcode = 3;
+                                resultcode = CRestoreLib.ERR_INVALIDPAGE;
                                 Success    = false;
                                 timer1.Enabled = true;
                                 return;
@@ -923,7 +923,7 @@ namespace RestoreLib
                                     m_emenu.InvokeMember( "click" );
                                     return;
                                 } else {
-                                    resultcode = 3;
+                                    resultcode = CRestoreLib.ERR_INVALIDPAGE;
                                     Success    = false;
                                     timer1.Enabled = true;
                                     return;
@@ -984,7 +984,7 @@ namespace RestoreLib
                             m_emenu.InvokeMember( "click" );
                             return;
                         } else {
-                            resultcode = 3;
+                            resultcode = CRestoreLib.ERR_INVALIDPAGE;
                             Success    = false;
                             timer1.Enabled = true;
                             return;
@@ -1027,7 +1027,7 @@ namespace RestoreLib
                                 m_emenu.InvokeMember( "click" );
                                 return;
                             } else {
-                                resultcode = 3;
+                                resultcode = CRestoreLib.ERR_INVALIDPAGE;
                                 Success    = false;
                                 timer1.Enabled = true;
                                 return;
@@ -1043,7 +1043,7 @@ namespace RestoreLib
                                     m_emenu.InvokeMember( "click" );
                                     return;
                                 } else {
-                                    resultcode = 3;
+                                    resultcode = CRestoreLib.ERR_INVALIDPAGE;
                                     Success    = false;
                                     timer1.Enabled = true;
                                     return;
@@ -1102,7 +1102,7 @@ namespace RestoreLib
                             m_emenu.InvokeMember( "click" );
                             return;
                         } else {
-                            resultcode = 3;
+                            resultcode = CRestoreLib.ERR_INVALIDPAGE;
                             Success    = false;
                             timer1.Enabled = true;
                             return;
@@ -1120,7 +1120,7 @@ namespace RestoreLib
                         m_emenu.InvokeMember( "click" );
                         return;
                     } else {
-                        resultcode = 3;
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE;
                         Success    = false;
                         timer1.Enabled = true;
                         return;
@@ -1225,7 +1225,7 @@ namespace RestoreLib
                             m_emenu.InvokeMember( "click" );
                             return;
                         } else {
-                            resultcode = 3;
+                            resultcode = CRestoreLib.ERR_INVALIDPAGE;
                             Success    = false;
                             timer1.Enabled = true;
                             return;
@@ -1258,7 +1258,7 @@ namespace RestoreLib
                             m_emenu.InvokeMember( "click" );
                             return;
                         } else {
-                            resultcode = 3;
+                            resultcode = CRestoreLib.ERR_INVALIDPAGE;
                             Success    = false;
                             timer1.Enabled = true;
                             return;
@@ -1271,7 +1271,7 @@ namespace RestoreLib
                             m_emenu.InvokeMember( "click" );
                             return;
                         } else {
-                            resultcode = 3;
+                            resultcode = CRestoreLib.ERR_INVALIDPAGE;
                             Success    = false;
                             timer1.Enabled = true;
                             return;
@@ -1315,7 +1315,7 @@ namespace RestoreLib
                 }
             } else {
                 // A page matching none of the known marker divs ends the crawl with code 3.
-                resultcode = 3;
+                resultcode = CRestoreLib.ERR_INVALIDPAGE;
                 Success    = false;
                 timer1.Enabled = true;
             }
@@ -1399,26 +1399,26 @@ namespace RestoreLib
             // page. For example, 3 share rows but only 2 folder pages read gives 5.
             if( resultcode == 0 ){
                 if( ZalnetecInfo.DeviceInfo.ProductName == null ){
-                    resultcode = 5;
+                    resultcode = CRestoreLib.ERR_INVALIDDATA;
                 } else if( ZalnetecInfo.DeviceInfo.ProductName.Length < 1 ){
-                    resultcode = 5;
+                    resultcode = CRestoreLib.ERR_INVALIDDATA;
                 }
                 if( ZalnetecInfo.DeviceInfo.FirmwareVersion == null ){
-                    resultcode = 5;
+                    resultcode = CRestoreLib.ERR_INVALIDDATA;
                 } else if( ZalnetecInfo.DeviceInfo.FirmwareVersion.Length < 1 ){
-                    resultcode = 5;
+                    resultcode = CRestoreLib.ERR_INVALIDDATA;
                 }
                 // maxsharecount, maxgroupcount and maxusercount are set only when their list page
                 // is first read. If a section was never reached, the count stays 0 and matches an
                 // empty list.
                 if( ZalnetecInfo.ShareInfo.FolderList.Count != maxsharecount ) {
-                    resultcode = 5;
+                    resultcode = CRestoreLib.ERR_INVALIDDATA;
                 }
                 if( ZalnetecInfo.GroupList.GroupList.Count != maxgroupcount ){
-                    resultcode = 5;
+                    resultcode = CRestoreLib.ERR_INVALIDDATA;
                 }
                 if( ZalnetecInfo.UserList.UserList.Count != maxusercount ){
-                    resultcode = 5;
+                    resultcode = CRestoreLib.ERR_INVALIDDATA;
                 }
             }
             if( HandleProgress != null ){

@@ -328,9 +328,9 @@ namespace RestoreLib
                 // once per completed document, so a cancel only takes effect when the next page
                 // finishes loading. Cancel reports result 1 with Success true, and timer3_Tick
                 // keeps that code because it only re-checks a result of 0.
-                if (CRestoreLib.WaitForSingleObject(hCancel, 10) == 0)
+                if (CRestoreLib.WaitForSingleObject(hCancel, CRestoreLib.WAITFORSINGLEOBJECT_TIMEOUT) == CRestoreLib.WAIT_OBJECT_0)
                 {
-                    this.resultcode = 1; // キャンセル
+                    this.resultcode = CRestoreLib.ERR_USERCANCELED; // キャンセル
                     this.Success = true;
                     this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                     return;
@@ -393,7 +393,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -443,7 +443,7 @@ namespace RestoreLib
                             if (!checkok)
                             {
                                 // ファームウェア未対応
-                                resultcode = 4; //ファームウェア未対応
+                                resultcode = CRestoreLib.ERR_UNSUPPORTEDFW; //ファームウェア未対応
                                 this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                                 this.Success = false;
                                 return;
@@ -467,7 +467,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -492,7 +492,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -515,7 +515,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -560,7 +560,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -595,7 +595,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -698,7 +698,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -796,7 +796,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -902,7 +902,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -935,7 +935,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -1042,7 +1042,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -1080,7 +1080,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -1119,7 +1119,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -1196,7 +1196,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -1244,7 +1244,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -1347,7 +1347,7 @@ namespace RestoreLib
                         if (!json.Success)
                         {
                             // リトライ失敗＝ログインが通らない
-                            resultcode = 3; //タイムアウト
+                            resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                             this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                             this.Success = false;
                             return;
@@ -1423,7 +1423,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -1473,7 +1473,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -1521,7 +1521,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -1569,7 +1569,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -1667,7 +1667,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -1709,7 +1709,7 @@ namespace RestoreLib
                     if (!json.Success)
                     {
                         // リトライ失敗＝ログインが通らない
-                        resultcode = 3; //タイムアウト
+                        resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.Success = false;
                         return;
@@ -1861,7 +1861,7 @@ namespace RestoreLib
                 // out, so a page that never completes ends the crawl with result 3.
                 if (timoutcount > MAXTIMEOUTCOUNT)
                 {
-                    this.resultcode = 3; //タイムアウト
+                    this.resultcode = CRestoreLib.ERR_INVALIDPAGE; //タイムアウト
                     this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                 }
                 return;
@@ -1922,7 +1922,7 @@ namespace RestoreLib
                 this.navigatequeue.Clear();
                 this.timer1.Enabled = false;
                 this.timer3.Enabled = true;
-                this.resultcode = 3;
+                this.resultcode = CRestoreLib.ERR_NETWORK;
                 this.success = false;
             }
         }
@@ -1950,7 +1950,7 @@ namespace RestoreLib
             {
                 //WebBrowserの応答なし
                 this.timer2.Enabled = false;
-                this.resultcode = 3;
+                this.resultcode = CRestoreLib.ERR_INVALIDPAGE;
                 this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                 this.success = false;//GIVE UP
                 // timer1 is restarted so that the __CLOSE__ marker gets read.
@@ -2009,7 +2009,7 @@ namespace RestoreLib
                     {
                         //ログイン失敗
                         this.timer2.Enabled = false;
-                        this.resultcode = 2;
+                        this.resultcode = CRestoreLib.ERR_LOGIN;
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         // Stopping the browser halts any navigation started by the last click, so
                         // no root.html load follows the failure.
@@ -2056,7 +2056,7 @@ namespace RestoreLib
                     if (checkcount++ > MAXTIMEOUTCOUNT)
                     {
                         this.checkcount = 0;
-                        this.resultcode = 3;
+                        this.resultcode = CRestoreLib.ERR_INVALIDPAGE;
                         this.navigatequeue.Add(new CNavigateData("__CLOSE__"));
                         this.timer2.Enabled = false;
                         // timer1 is restarted so that the __CLOSE__ marker gets read.
@@ -2135,24 +2135,24 @@ namespace RestoreLib
             {
                 if (this.ZalnetecInfo.DeviceInfo.ProductName == null)
                 {
-                    this.resultcode = 3;
+                    this.resultcode = CRestoreLib.ERR_INVALIDPAGE;
                 }
                 else
                 {
                     if (this.ZalnetecInfo.DeviceInfo.ProductName.Length < 1)
                     {
-                        this.resultcode = 3;
+                        this.resultcode = CRestoreLib.ERR_INVALIDPAGE;
                     }
                 }
                 if (this.ZalnetecInfo.DeviceInfo.FirmwareVersion == null)
                 {
-                    this.resultcode = 3;
+                    this.resultcode = CRestoreLib.ERR_INVALIDPAGE;
                 }
                 else
                 {
                     if (this.ZalnetecInfo.DeviceInfo.FirmwareVersion.Length < 1)
                     {
-                        this.resultcode = 3;
+                        this.resultcode = CRestoreLib.ERR_INVALIDPAGE;
                     }
                 }
             }

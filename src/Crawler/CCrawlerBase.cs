@@ -171,12 +171,12 @@ namespace RestoreLib.Crawler
         {
             if (checkabspath.EndsWith("http_404_webOC.htm"))
             {
-                ResultCode = 3;
+                ResultCode = CRestoreLib.ERR_INVALIDPAGE;
                 return true;
             }
             if (checkabspath.EndsWith("dnserrordiagoff_webOC.htm"))
             {
-                ResultCode = 3;
+                ResultCode = CRestoreLib.ERR_HOSTNOTFOUND;
                 return true;
             }
             return false;

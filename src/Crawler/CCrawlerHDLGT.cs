@@ -129,11 +129,11 @@ namespace RestoreLib.Crawler
                     {
                         // Polls the cancel handle for 10 ms after each page. A return of 0 means
                         // the handle is signalled.
-                        if (CRestoreLib.WaitForSingleObject(hCancel, 10) == 0)
+                        if (CRestoreLib.WaitForSingleObject(hCancel, CRestoreLib.WAITFORSINGLEOBJECT_TIMEOUT) == CRestoreLib.WAIT_OBJECT_0)
                         {
                             // Cancellation is not a failure. ResultCode 1 is set, but the method
                             // returns true.
-                            ResultCode = 1;
+                            ResultCode = CRestoreLib.ERR_USERCANCELED;
                             return true;
                         }
                     }
@@ -142,7 +142,7 @@ namespace RestoreLib.Crawler
                 {
                     // navigateAndWait failed. This is reported with the same code as an unexpected
                     // page.
-                    ResultCode = 3;
+                    ResultCode = CRestoreLib.ERR_NETWORK;
                     return false;
                 }
             }
@@ -178,14 +178,14 @@ namespace RestoreLib.Crawler
             {
                 // The appliance answers with a normal page that contains this message, so a wrong
                 // password is only detected by its text.
-                ResultCode = 2;
+                ResultCode = CRestoreLib.ERR_LOGIN;
                 return;
             }
 
             //想定外のページ
             if (IsPageError(urlpath, e.Doc.Body.InnerText))
             {
-                ResultCode = 3;
+                ResultCode = CRestoreLib.ERR_INVALIDPAGE;
                 return;
             }
 
@@ -211,7 +211,7 @@ namespace RestoreLib.Crawler
                 else
                 {
                     //想定外のページ
-                    ResultCode = 3;
+                    ResultCode = CRestoreLib.ERR_INVALIDPAGE;
                     // An unknown title means the page is not one this crawler can read, so the
                     // crawl is stopped with code 3.
                     return;
@@ -1342,7 +1342,7 @@ namespace RestoreLib.Crawler
                                         if (match == false)
                                         {
                                             //バージョンチェックエラー
-                                            ResultCode = 4;
+                                            ResultCode = CRestoreLib.ERR_UNSUPPORTEDFW;
                                             // An unaccepted firmware version sets code 4.
                                             // StartCrawl then stops after this page.
                                             return;
