@@ -44,10 +44,9 @@ namespace RestoreLib
             // "hoge":hogehoge or "hoge":["hoge1","hoge2"]
             // を取り出す式に検索
             Regex rex = new Regex("\"[^\"]*\":(\"[^\"]*\"|\\[[^\\]]*\\]|[^,]+)}?,");
-            string json2 = (string)json;
 
             // 先頭が{"success":true から始まる場合はsuccessをtrueとする
-            if (json2.StartsWith("{\"success\":true"))
+            if (json.StartsWith("{\"success\":true"))
             {
                 Success = true;
             }
@@ -59,7 +58,7 @@ namespace RestoreLib
 
             // 取り出した配列をDictionaryに突っ込む
             string keystr = "\"data\":[{";
-            int keyindex = json2.IndexOf(keystr);
+            int keyindex = json.IndexOf(keystr);
 
             if (keyindex < 0)
             {
@@ -67,7 +66,7 @@ namespace RestoreLib
             }
 
             // "data":[{サーチ以降の文字列を取り出す
-            string jsondata = json2.Substring(keyindex + keystr.Length);
+            string jsondata = json.Substring(keyindex + keystr.Length);
 
             // }]}を削除し{}で囲む
             jsondata = jsondata.Replace("}]}", "");
