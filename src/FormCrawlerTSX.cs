@@ -1617,11 +1617,11 @@ namespace RestoreLib
                                 // The match, minus its comma, is split at the first colon, so a
                                 // colon inside the value stays in the value. Quotes are trimmed
                                 // from both ends, and only userName pairs become group members.
-                                int valid = str.IndexOf(':');
-                                if (valid >= 0)
+                                int colon = str.IndexOf(':');
+                                if (colon >= 0)
                                 {
-                                    string key = str.Substring(0, valid);
-                                    string val = str.Substring(valid + 1);
+                                    string key = str.Substring(0, colon);
+                                    string val = str.Substring(colon + 1);
                                     key = key.Trim(trimchr);
                                     val = val.Trim(trimchr);
                                     if (key.Equals("userName"))
@@ -1962,7 +1962,7 @@ namespace RestoreLib
             // The ids user, password and ext-comp-1002 and the button text ログイン are what tie this
             // code to the device's login page. If one of them is not found, that step is skipped
             // on this tick.
-            HtmlElement headactighh = this.webBrowser1.Document.GetElementById("user");
+            HtmlElement useractiveh = this.webBrowser1.Document.GetElementById("user");
             HtmlElement passactiveh = this.webBrowser1.Document.GetElementById("password");
             HtmlElement sub1 = null;
             HtmlElement loginactiveh = this.webBrowser1.Document.GetElementById("ext-comp-1002");
@@ -2031,9 +2031,9 @@ namespace RestoreLib
                 }
 
                 //インデックスページにはまっている
-                if (headactighh != null)
+                if (useractiveh != null)
                 {
-                    headactighh.SetAttribute("value", this.adminName); //「ログイン」ユーザー認識用
+                    useractiveh.SetAttribute("value", this.adminName); //「ログイン」ユーザー認識用
                 }
 
                 if (passactiveh != null)

@@ -849,9 +849,8 @@ namespace RestoreLib.Crawler
                 string pop_authtype = "no";
                 foreach (HtmlElement element in parseCollection)
                 {
-                    string value = element.GetAttribute("name");
-                    string svalue = element.GetAttribute("value");
-                    if (value.Equals("pop_before_smtp_switch"))
+                    string selectname = element.GetAttribute("name");
+                    if (selectname.Equals("pop_before_smtp_switch"))
                     {
                         HtmlElementCollection options = element.GetElementsByTagName("option");
                         foreach (HtmlElement option in options)
@@ -1461,13 +1460,13 @@ namespace RestoreLib.Crawler
                 {
                     // Element ids are built from the short day name plus a suffix, for example the
                     // short name for Monday followed by "_en_up_f".
-                    HtmlElement hwCheck = e.Doc.GetElementById(DAY_OF_WEEK_SHORT[day] + "_en_up_f");
+                    HtmlElement onCheck = e.Doc.GetElementById(DAY_OF_WEEK_SHORT[day] + "_en_up_f");
                     HtmlElement offCheck = e.Doc.GetElementById(DAY_OF_WEEK_SHORT[day] + "_en_down_f");
-                    if ((hwCheck != null) && (offCheck != null))
+                    if ((onCheck != null) && (offCheck != null))
                     {
                         CXmlSysPowerDayschedule daySchedule = new CXmlSysPowerDayschedule();
                         daySchedule.Day = DAY_OF_WEEK[day];
-                        daySchedule.OnTime.Enabled = Convert.ToBoolean(hwCheck.GetAttribute("checked"));
+                        daySchedule.OnTime.Enabled = Convert.ToBoolean(onCheck.GetAttribute("checked"));
                         daySchedule.OffTime.Enabled = Convert.ToBoolean(offCheck.GetAttribute("checked"));
 
                         HtmlElement onHour = e.Doc.GetElementById(DAY_OF_WEEK_SHORT[day] + "_hh_up_f");
@@ -1954,7 +1953,7 @@ namespace RestoreLib.Crawler
                 // finds quota switched on, the other skips the sw_quota check.
                 if ( false == ZalnetecInfo.NetworkInfo.ShareService.Quota.Enabled )
                 {
-                    bool disableQuota = false;
+                    bool useQuota = false;
                     foreach (HtmlElement input in parseCollection)
                     {
                         string name = input.GetAttribute("name");
@@ -1963,17 +1962,16 @@ namespace RestoreLib.Crawler
                         {
                             if (System.Convert.ToBoolean(input.GetAttribute("checked")))
                             {
-                                // Despite its name, disableQuota is true when the checked sw_quota
-                                // radio has the value 1, meaning quota is in use.
-                                disableQuota = value.Equals("1");
+                                // The checked sw_quota radio has the value 1 when quota is in use.
+                                useQuota = value.Equals("1");
                                 break;
                             }
                         }
                     }
-                    ZalnetecInfo.NetworkInfo.ShareService.Quota.Enabled = disableQuota;
+                    ZalnetecInfo.NetworkInfo.ShareService.Quota.Enabled = useQuota;
                     
                     // クォータの使用が無効の場合、処理を抜ける
-                    if (false == disableQuota)
+                    if (false == useQuota)
                     {
                         return;
                     }
@@ -2024,7 +2022,7 @@ namespace RestoreLib.Crawler
                 parseCollection = e.Doc.GetElementsByTagName("input");
                 if (false == ZalnetecInfo.NetworkInfo.ShareService.Quota.Enabled)
                 {
-                    bool disableQuota = false;
+                    bool useQuota = false;
                     foreach (HtmlElement input in parseCollection)
                     {
                         string name = input.GetAttribute("name");
@@ -2033,14 +2031,14 @@ namespace RestoreLib.Crawler
                         {
                             if (System.Convert.ToBoolean(input.GetAttribute("checked")))
                             {
-                                disableQuota = value.Equals("1");
+                                useQuota = value.Equals("1");
                                 break;
                             }
                         }
                     }
-                    ZalnetecInfo.NetworkInfo.ShareService.Quota.Enabled = disableQuota;
+                    ZalnetecInfo.NetworkInfo.ShareService.Quota.Enabled = useQuota;
                     // クォータの使用が無効の場合、処理を抜ける
-                    if (false == disableQuota)
+                    if (false == useQuota)
                     {
                         return;
                     }
