@@ -423,8 +423,8 @@ namespace RestoreLib
                                         ZalnetecInfo.NetworkInfo.TcpipInfo.LanInfo.Frame.FrameSize    = 9000;
                                         break;
                                     }
-                                }catch( Exception e2 ){
-                                    System.Diagnostics.Trace.WriteLine( e2.StackTrace ); 
+                                }catch( Exception ex ){
+                                    System.Diagnostics.Trace.WriteLine( ex.StackTrace ); 
                                 }
                             }
                         }
@@ -1152,8 +1152,8 @@ namespace RestoreLib
                         // A port that is not a number is traced and leaves Port unchanged.
                         try {
                             ZalnetecInfo.SystemInfo.MailInfo.SMTPServer.Port = Convert.ToUInt32( henum.GetAttribute( "value" ) );
-                        }catch( Exception e5 ){
-                            System.Diagnostics.Trace.WriteLine( e5.StackTrace ); 
+                        }catch( Exception ex ){
+                            System.Diagnostics.Trace.WriteLine( ex.StackTrace ); 
                         }
                     }
                     henum = mailnode.Document.GetElementById( "txtMailAuthType" );

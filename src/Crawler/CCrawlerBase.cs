@@ -73,9 +73,9 @@ namespace RestoreLib.Crawler
                 Console.WriteLine(ex.StackTrace);
                 return;
             }
-            DocCompletedEventArgs ase = new DocCompletedEventArgs(doc);
+            DocCompletedEventArgs args = new DocCompletedEventArgs(doc);
             if (deleg_DocCompleted != null)
-                deleg_DocCompleted(this, ase);
+                deleg_DocCompleted(this, args);
         }
 
         /// <summary>
@@ -117,11 +117,11 @@ namespace RestoreLib.Crawler
         /// <summary>
         /// 状態を送信します
         /// </summary>
-        private string statesText;
-        public string StatuText
+        private string statusText;
+        public string StatusText
         {
-            get { return statesText; }
-            set { statesText = value; }
+            get { return statusText; }
+            set { statusText = value; }
         }
 
         /// <summary>

@@ -83,7 +83,7 @@ namespace RestoreLib.Crawler
             // Kept so that detail-page links found later can carry the same password in their
             // query string.
             AdminPassword = adminpasswd;
-            StatuText = "ホストに接続しています...";
+            StatusText = "ホストに接続しています...";
             ResultCode = 0;
 
             writeLog(baseuri.Host + "へのクロールを開始します");
