@@ -259,22 +259,22 @@ namespace RestoreLib
 
 		private static void DoCrawlerTSH(string lpstrVer, string username, string password, ref Xml.CXmlZalnetec zalnetecinfo, Uri baseuri, CrawlProgress hProgress, CrawlFinish hFinish, IntPtr cbprogfuncptr, IntPtr cbfuncptr, IntPtr lpData, IntPtr hCancel)
 		{
-			FormCrawlerTSH GetZalnetecInfo = null;
+			FormCrawlerTSH form = null;
 
 			try
 			{
-				GetZalnetecInfo = new FormCrawlerTSH();
-				GetZalnetecInfo.VersionList = lpstrVer;
-				GetZalnetecInfo.BaseUri = baseuri;
-				GetZalnetecInfo.AdminName = username;
-				GetZalnetecInfo.AdminPassword = password;
-				GetZalnetecInfo.HandleProgress = hProgress;
-				GetZalnetecInfo.HandleFinish = hFinish;
-				GetZalnetecInfo.cbprogfuncptr = cbprogfuncptr;
-				GetZalnetecInfo.cbfuncptr = cbfuncptr;
-				GetZalnetecInfo.lpData = lpData;
-				GetZalnetecInfo.hCancel = hCancel;
-				GetZalnetecInfo.Show();
+				form = new FormCrawlerTSH();
+				form.VersionList = lpstrVer;
+				form.BaseUri = baseuri;
+				form.AdminName = username;
+				form.AdminPassword = password;
+				form.HandleProgress = hProgress;
+				form.HandleFinish = hFinish;
+				form.cbprogfuncptr = cbprogfuncptr;
+				form.cbfuncptr = cbfuncptr;
+				form.lpData = lpData;
+				form.hCancel = hCancel;
+				form.Show();
 			}
 			catch (Exception e)
 			{
@@ -284,22 +284,22 @@ namespace RestoreLib
 
 		private static void DoCrawlerTSX(string lpstrVer, string username, string password, ref Xml.CXmlZalnetec zalnetecinfo, Uri baseuri, CrawlProgress hProgress, CrawlFinish hFinish, IntPtr cbprogfuncptr, IntPtr cbfuncptr, IntPtr lpData, IntPtr hCancel)
 		{
-			FormCrawlerTSX GetZalnetecInfo = null;
+			FormCrawlerTSX form = null;
 
 			try
 			{
-				GetZalnetecInfo = new FormCrawlerTSX();
-				GetZalnetecInfo.VersionList = lpstrVer;
-				GetZalnetecInfo.BaseUri = baseuri;
-				GetZalnetecInfo.AdminName = username;
-				GetZalnetecInfo.AdminPassword = password;
-				GetZalnetecInfo.HandleProgress = hProgress;
-				GetZalnetecInfo.HandleFinish = hFinish;
-				GetZalnetecInfo.cbprogfuncptr = cbprogfuncptr;
-				GetZalnetecInfo.cbfuncptr = cbfuncptr;
-				GetZalnetecInfo.lpData = lpData;
-				GetZalnetecInfo.hCancel = hCancel;
-				GetZalnetecInfo.Show();
+				form = new FormCrawlerTSX();
+				form.VersionList = lpstrVer;
+				form.BaseUri = baseuri;
+				form.AdminName = username;
+				form.AdminPassword = password;
+				form.HandleProgress = hProgress;
+				form.HandleFinish = hFinish;
+				form.cbprogfuncptr = cbprogfuncptr;
+				form.cbfuncptr = cbfuncptr;
+				form.lpData = lpData;
+				form.hCancel = hCancel;
+				form.Show();
 			}
 			catch (Exception e)
 			{
@@ -309,22 +309,22 @@ namespace RestoreLib
 
 		private static void DoCrawlerHDLGT(string lpstrVer, string username, string password, ref Xml.CXmlZalnetec zalnetecinfo, Uri baseuri, CrawlProgress hProgress, CrawlFinish hFinish, IntPtr cbprogfuncptr, IntPtr cbfuncptr, IntPtr lpData, IntPtr hCancel)
 		{
-			FormCrawlerHDLGT GetZalnetecInfo = null;
+			FormCrawlerHDLGT form = null;
 
 			try
 			{
-				GetZalnetecInfo = new FormCrawlerHDLGT();
-				GetZalnetecInfo.VersionList = lpstrVer;
-				GetZalnetecInfo.BaseUri = baseuri;
-				GetZalnetecInfo.AdminName = username;
-				GetZalnetecInfo.AdminPassword = password;
-				GetZalnetecInfo.HandleProgress = hProgress;
-				GetZalnetecInfo.HandleFinish = hFinish;
-				GetZalnetecInfo.cbprogfuncptr = cbprogfuncptr;
-				GetZalnetecInfo.cbfuncptr = cbfuncptr;
-				GetZalnetecInfo.lpData = lpData;
-				GetZalnetecInfo.hCancel = hCancel;
-				GetZalnetecInfo.Show();
+				form = new FormCrawlerHDLGT();
+				form.VersionList = lpstrVer;
+				form.BaseUri = baseuri;
+				form.AdminName = username;
+				form.AdminPassword = password;
+				form.HandleProgress = hProgress;
+				form.HandleFinish = hFinish;
+				form.cbprogfuncptr = cbprogfuncptr;
+				form.cbfuncptr = cbfuncptr;
+				form.lpData = lpData;
+				form.hCancel = hCancel;
+				form.Show();
 			}
 			catch (Exception e)
 			{
