@@ -2,7 +2,7 @@ using Xunit;
 
 namespace RestoreLib.Tests
 {
-    /// <summary>Job 3 reads the TS-XL/R5's replies through CJsonData.</summary>
+    /// <summary>The TS-XL/R5 crawl reads the appliance's replies through CJsonData.</summary>
     public class CJsonDataTests
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace RestoreLib.Tests
 {
-    /// <summary>Job 9: copying folders from one share to another.</summary>
+    /// <summary>Copying folders from one share to another.</summary>
     public class CopyControllerTests
     {
         private static CCopyController Job()

@@ -5,7 +5,7 @@ using Xunit;
 namespace RestoreLib.Tests
 {
     /// <summary>
-    /// Job 1: CrawlNasCgi(0, ...) against the HDL-GT / HDL-GTR stand-in on a free local port.
+    /// CrawlNasCgi(0, ...) against the HDL-GT / HDL-GTR stand-in on a free local port.
     /// </summary>
     public class CrawlTests
     {

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace RestoreLib.Tests
 {
-    /// <summary>Job 11: folder-tree nodes remember whether their subfolders are loaded.</summary>
+    /// <summary>Folder-tree nodes remember whether their subfolders are loaded.</summary>
     public class TreeNodeExTests
     {
         [Fact]
