@@ -1279,7 +1279,6 @@ namespace RestoreLib
                     }
                 } else if( leddnode != null ){
                     HtmlElement henum = null;
-                    henum = null;
                     // Radio 1 maps to low, 2 to 4 map to medium and 5 maps to high. If several
                     // read as checked, the highest-numbered one wins.
                     for( int i=0;i<5;i++ ){
