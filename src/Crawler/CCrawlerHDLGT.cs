@@ -140,8 +140,8 @@ namespace RestoreLib.Crawler
                 }
                 else
                 {
-                    // navigateAndWait failed. This is reported with the same code as an unexpected
-                    // page.
+                    // navigateAndWait failed: the page could not be requested or did not load in
+                    // time.
                     ResultCode = CRestoreLib.ERR_NETWORK;
                     return false;
                 }
